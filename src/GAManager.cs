@@ -1,0 +1,10 @@
+namespace TapLegend
+{
+    public class GAManager : SingeltonBase<GAManager>
+    {
+        public void LogDesignEvent(string eventName)
+        {
+            Analytics.DesignEvent(eventName);
+        }
+    }
+}
