@@ -130,8 +130,8 @@ public static class Host
         if (target == null) Console.WriteLine("no active object " + name);
         foreach (Component c in target?.GetComponents<Component>() ?? new Component[0])
         {
-            MethodInfo info = c.GetType().GetMethods().FirstOrDefault(i => i.Name == method && Args(i, arg, target) != null);
-            info?.Invoke(c, Args(info, arg, target));
+            var call = c.GetType().GetMethods().Where(i => i.Name == method).Select(i => (info: i, args: Args(i, arg, target))).FirstOrDefault(p => p.args != null);
+            call.info?.Invoke(c, call.args);
         }
     }
 
