@@ -52,7 +52,7 @@ public class MainMenuListener : MonoBehaviour
         hash.Add("time", 3);
         hash.Add("axis", "x");
         hash.Add("looktarget",GameObject.Find("MenuPlayers").transform.GetChild(0).position);
-        hash.Add("position", GameObject.Find("pos1").gameObject.transform.position);
+        hash.Add("position", GameObject.Find("pos1").transform.position);
         iTween.MoveTo(GameObject.Find("Main Camera"), hash);
         GameObject.Find("Main Camera").GetComponent<TranslateObject>().enabled = false;
     }
@@ -147,7 +147,7 @@ public class MainMenuListener : MonoBehaviour
     /// </summary>
     public void DisableSignInButton()
     {
-        if (UserPrefs.isGoogleSignedIn == true && gameObject.name.Equals("btn_MoreGames"))
+        if (UserPrefs.isGoogleSignedIn && gameObject.name.Equals("btn_MoreGames"))
         {
             gameObject.SetActive(false);
         }
@@ -168,11 +168,11 @@ public class MainMenuListener : MonoBehaviour
         {
             GetComponent<RectTransform>().localScale = Vector3.Lerp(GetComponent<RectTransform>().localScale,targetScale,Time.deltaTime*3f);
             if (GetComponent<RectTransform>().localScale.x>1.19f) {
-                targetScale = targetScale = new Vector3(1f, 1f, 1f);
+                targetScale = new Vector3(1f, 1f, 1f);
             }
             if (GetComponent<RectTransform>().localScale.x < 1.01f)
             {
-                targetScale = targetScale = new Vector3(1.2f, 1.2f, 1.2f);
+                targetScale = new Vector3(1.2f, 1.2f, 1.2f);
             }
         }
     }

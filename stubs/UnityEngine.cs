@@ -43,7 +43,6 @@ namespace UnityEngine
         internal List<Component> components = new List<Component>();
         public bool activeSelf { get; private set; } = true;
         public Transform transform => (Transform)components[0];
-        public GameObject gameObject => this;
 
         public GameObject(string name)
         {
