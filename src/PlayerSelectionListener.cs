@@ -160,15 +160,15 @@ public class PlayerSelectionListener : MonoBehaviour
 
         for (int j = 1; j <= 10; j++)
         {
-            GameObject movieClip54 = attackBarPanel.transform.Find("WolfAttackbar_" + j.ToString()).gameObject;
-            movieClip54.GetComponent<Image>().sprite = references.GetSprite("disable");
+            GameObject barSegment = attackBarPanel.transform.Find("WolfAttackbar_" + j.ToString()).gameObject;
+            barSegment.GetComponent<Image>().sprite = references.GetSprite("disable");
 
         }
 
         for (int j = 1; j <= 10; j++)
         {
-            GameObject movieClip54 = healthBarPanel.transform.Find("WolfHealthbar_" + j.ToString()).gameObject;
-            movieClip54.GetComponent<Image>().sprite = references.GetSprite("disable");
+            GameObject barSegment = healthBarPanel.transform.Find("WolfHealthbar_" + j.ToString()).gameObject;
+            barSegment.GetComponent<Image>().sprite = references.GetSprite("disable");
 
         }
 
