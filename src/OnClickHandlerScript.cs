@@ -4,10 +4,10 @@ public class OnClickHandlerScript : MonoBehaviour {
     /// <summary>
     /// Created with new rather than through AddComponent.
     /// </summary>
-    SubMenusListener sml = new SubMenusListener();
+    SubMenusListener subMenusListener = new SubMenusListener();
     
     public void OnClick(GameObject obj)
     {
-        sml.myOnClick(obj);
+        subMenusListener.myOnClick(obj);
     }
 }
